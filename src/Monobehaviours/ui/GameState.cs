@@ -1,4 +1,3 @@
-using Monobehaviours.jsonImporter;
 using Scriptableobjects;
 using UnityEngine;
 
