@@ -346,7 +346,7 @@ namespace Example
 
         private static void Player(GameObject flag, PlayableDirector castleLittle, PlayableDirector castleBig)
         {
-            var player = Make("Player", -5, 0, null, "Player");
+            var player = Make("Player", 0, 0, null, "Player");
             player.AddComponent<Rigidbody2D>();
             Box(player, 0.8f, 1);
             var big = Box(player, 0.8f, 2);

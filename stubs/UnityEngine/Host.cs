@@ -25,6 +25,8 @@ namespace UnityEngine
         /// <summary>The assets that Resources.LoadAll returns.</summary>
         public static readonly List<Object> Resources = new List<Object>();
 
+        private static int _frame;
+
         public static bool Building { get; private set; }
         public static bool QuitRequested { get; internal set; }
         public static string SceneName { get; private set; }
@@ -60,6 +62,7 @@ namespace UnityEngine
 
         public static void RunFrame(float length, IEnumerable<KeyCode> held)
         {
+            _frame++;
             Input.NextFrame(held);
             Time.Advance(length);
             foreach (var b in Behaviours().Where(b => !b.started))
@@ -299,6 +302,7 @@ namespace UnityEngine
                 routine.done = true;
                 return;
             }
+            if (routine.frame == _frame) return;
             if (routine.wait is WaitForSeconds && Time.now < routine.resumeAt) return;
             if (routine.wait is Coroutine inner && !inner.done) return;
             Advance(routine);
@@ -312,6 +316,7 @@ namespace UnityEngine
                 return;
             }
             routine.wait = routine.body.Current;
+            routine.frame = _frame;
             if (routine.wait is WaitForSeconds wait) routine.resumeAt = Time.now + wait.seconds;
         }
 
@@ -362,6 +367,7 @@ namespace UnityEngine
         internal IEnumerator body;
         internal object wait;
         internal double resumeAt;
+        internal int frame;
         internal bool done;
     }
 
