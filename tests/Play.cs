@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using Example;
-using Monobehaviours.Player;
 using UnityEngine;
 using Xunit;
 
@@ -21,14 +20,12 @@ namespace Tests
             Host.LoadScene(9);
         }
 
-        /// <summary>Level1 from the main menu's Start button, one frame run, the player little.</summary>
+        /// <summary>Level1 from the main menu's Start button, one frame run.</summary>
         public static Game Level()
         {
             var game = new Game();
             game.Execute("click Start");
             game.Execute("frames 1");
-            // The player's size is static and outlives an earlier test's scene.
-            if (MariosBody.IsMarioBig) Game.Find("Player").SendMessage("ShrinkMario");
             return game;
         }
 

@@ -86,6 +86,17 @@ namespace Tests
         }
 
         [Fact]
+        public void ABigPlayerThatDiesComesBackLittle()
+        {
+            var game = Play.Level();
+            JobTests.Grow(game);
+            Play.Get<TimePanel>("HUD/Time").timeStart = 1.2f;
+            game.Execute("frames 10");
+            Assert.True(Monobehaviours.Player.MariosBody.IsMarioBig);
+            Assert.EndsWith(" small", game.Execute("frames 362"));
+        }
+
+        [Fact]
         public void GameStateShowsItsPanelAndAnUnlistedStateThrowsBeforeListeners()
         {
             var game = Play.Level();

@@ -29,6 +29,8 @@ namespace Monobehaviours.Player
             _boxColliderLittle = GetComponents<BoxCollider2D>()[0];
             _boxColliderBig = GetComponents<BoxCollider2D>()[1];
             _armColliderForFlag = GetComponentsInChildren<CircleCollider2D>()[1];
+            // A new player starts at its animator's size; the static flag must not keep the last one's.
+            ChangeIfMarioIsBigForBlocks();
         }
 
         private void OnCollisionEnter2D(Collision2D other)
