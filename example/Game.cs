@@ -121,7 +121,7 @@ namespace Example
             var showing = new[] {panel._pauseMenu, panel._gameOverPanel, panel._timeUpPanel, panel._livesPanel}.FirstOrDefault(p => p.activeSelf);
             var sounds = AudioManager.instance == null ? "" : string.Join(",", AudioManager.instance.sounds.Where(s => s._source.isPlaying).Select(s => s.name));
             var player = Object.FindObjectOfType<MariosBody>();
-            return $"{scene} | state {GameManager.State} | score {Digits("HUD/Score")} coins {Digits("HUD/Coins")} time {Digits("HUD/Time")}" +
+            return $"{scene} | screen {Screen.width}x{Screen.height} {Screen.fullScreenMode} | state {GameManager.State} | score {Digits("HUD/Score")} coins {Digits("HUD/Coins")} time {Digits("HUD/Time")}" +
                    $" | lives {panel._livesPanel.GetComponent<Text>().text ?? "-"} | panel {(showing == null ? "none" : showing.name)}" +
                    $" | sounds {(sounds.Length == 0 ? "none" : sounds)} | player " +
                    (player == null ? "gone" : Body(player.gameObject) + (MariosBody.IsMarioBig ? " big" : " small"));

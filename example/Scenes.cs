@@ -185,8 +185,8 @@ namespace Example
             audio.sounds[0].loop = true;
 
             Make("Main Camera", 0, 0).AddComponent<AspectRatioNes>();
-            Make("CM vcam1", 0, 0).AddComponent<CinemachineVirtualCamera>();
-            Make("CM vcam2", 0, 0).AddComponent<CinemachineVirtualCamera>();
+            Make("VirtualCamera1", 0, 0).AddComponent<CinemachineVirtualCamera>();
+            Make("VirtualCamera2", 0, 0).AddComponent<CinemachineVirtualCamera>();
             var switcher = Make("CameraSwitcher", 0, 0);
             switcher.AddComponent<Animator>();
             switcher.AddComponent<ChangeVirtualCamera>();

@@ -56,7 +56,7 @@ namespace Tests
             var line = game.Execute("frames 1");
             Assert.Contains("state PlayGame | score 000300 coins 00 time 299 | lives - | panel none | sounds BackgroundWorldMusic |", line);
             Assert.Equal((256, 240, FullScreenMode.FullScreenWindow), (Screen.width, Screen.height, Screen.fullScreenMode));
-            var camera = Play.Get<CinemachineVirtualCamera>("CM vcam2");
+            var camera = Play.Get<CinemachineVirtualCamera>("VirtualCamera2");
             Assert.False(camera.PreviousStateIsValid);
             Assert.Equal(new Vector3(-2, 0, 0), camera.transform.position);
             Assert.Equal(new Vector3(-5, 0, 0), Play.Find("Player").transform.position);
