@@ -140,6 +140,8 @@ namespace Example
         public static string Show(GameObject gameObject)
         {
             var line = $"{Body(gameObject)} active {gameObject.activeSelf} scale {gameObject.transform.localScale}";
+            var children = gameObject.transform.Cast<Transform>().ToList();
+            if (children.Count > 0) line += $" | children {children.Count}, {children.Count(c => c.gameObject.activeSelf)} active";
             var off = gameObject.GetComponents<Behaviour>().Where(b => !b.enabled).Select(b => b.GetType().Name).ToList();
             if (off.Count > 0) line += " | off " + string.Join(",", off);
             if (gameObject.GetComponent<Collider2D>() is { } collider) line += $" | collider offset {collider.offset}";
