@@ -417,6 +417,8 @@ namespace Tests
             Assert.Equal(15f, Play.Get<Rigidbody2D>("Physics").velocity.y);
             Assert.True(Play.Get<Rigidbody2D>("Mario").velocity.y >= 12f);
             Assert.True(Play.Find("Kinematic").transform.position.y > 0f);
+            game.Execute("frames 120");
+            Assert.InRange(Play.Find("Kinematic").transform.position.y, -0.5f, 0.15f);
         }
     }
 }

@@ -108,10 +108,10 @@ namespace alternative_scripts
                 _playerState = PlayerState.Idle;
                 velocity.y = 0;
             }
-            else
+            else if (_playerState != PlayerState.Jumping)
             {
-                // With no floor, vertical speed is reset to 0 and the Jumping state is kept, so
-                // gravity goes on from there.
+                // With no floor, a player not yet Jumping falls from vertical speed 0; one already
+                // Jumping keeps its velocity, so gravity goes on.
                 Fall();
             }
         }
