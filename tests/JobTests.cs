@@ -111,7 +111,7 @@ namespace Tests
             var game = Play.Level();
             Assert.Contains("time 296", game.Execute("frames 60"));
             Play.Get<TimePanel>("HUD/Time").timeStart = 1.2f;
-            Assert.Contains("sounds Death", game.Execute("frames 10"));
+            Assert.Contains("state TimeUp | score 000000 coins 00 time 000 | lives - | panel TimeUpPanel | sounds Death", game.Execute("frames 10"));
             Assert.True(Play.Get<Animator>("Player").GetBool("Die"));
             game.Execute("frames 200");
             Assert.Equal(2, GameManager.Instance.PlayerLives);

@@ -38,7 +38,11 @@ namespace Monobehaviours.Player
          {
              // The flag makes the timeout death start only once, even though the time check stays
              // true on every later frame.
-             if (_isNonDeadForTime && GameManager.Time < 1f) InitMovableDie();
+             if (_isNonDeadForTime && GameManager.Time < 1f)
+             {
+                 Singleton<GameManager>.Instance.UpdateGameState(GameState.TimeUp);
+                 InitMovableDie();
+             }
          }
 
          private void PrepareElementsForDie()
