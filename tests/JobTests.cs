@@ -246,6 +246,9 @@ namespace Tests
         {
             var game = Play.Level();
             var enemy = Spawn(game);
+            game.Execute("move EnemyPool/Goomba 8.9 0");
+            game.Execute("frames 2");
+            game.Execute("move EnemyPool/Goomba 12 0");
             game.Execute("move Player 11 0.85");
             Assert.Contains("score 000000", game.Execute("touch Player/Foot EnemyPool/Goomba/Head"));
             game.Execute("part Player/Foot EnemyPool/Goomba/Head");
@@ -263,6 +266,8 @@ namespace Tests
             Assert.InRange(points.GetComponent<SpriteRenderer>().color.a, 0.05f, 0.3f);
             game.Execute("frames 40");
             Assert.False(points.activeSelf);
+            // The spawner's second enemy is the crushed one, back from the pool facing left.
+            Assert.Equal((true, -1.5f, -1f), (enemy.activeSelf, enemy.GetComponent<Rigidbody2D>().velocity.x, enemy.transform.localScale.x));
         }
 
         [Fact]

@@ -46,6 +46,7 @@ namespace Monobehaviours.Enemy
             _colliderEnemy.enabled = true;
             speed = 1.5f;
             _direction = Vector2.left;
+            transform.localScale = new Vector3(-1, transform.localScale.y, transform.localScale.z);
             SetActiveChildren(true);
         }
 
