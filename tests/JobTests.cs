@@ -193,6 +193,13 @@ namespace Tests
             Assert.Equal(new[] {false, true}, Play.Find("Player").GetComponents<BoxCollider2D>().Select(b => b.enabled));
             Assert.Equal(1.44f, Play.Get<CircleCollider2D>("Player/Head").offset.y);
             Assert.Equal(1.5f, Play.Get<CircleCollider2D>("Player/Arm").offset.y);
+
+            // A second block sharing the pool hands the same mushroom out again, with no collider while it rises.
+            Play.Get<Monobehaviours.scenary.ItemsPool>("MushroomPool").SendItemToSpawnPlacePosition(Play.Find("MushroomBlock").transform);
+            game.Execute("frames 2");
+            Assert.Empty(mushroom.GetComponents<CircleCollider2D>());
+            game.Execute("frames 60");
+            Assert.Single(mushroom.GetComponents<CircleCollider2D>());
         }
 
         [Fact]

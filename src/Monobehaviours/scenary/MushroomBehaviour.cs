@@ -26,6 +26,10 @@ namespace Monobehaviours.scenary
 
         private void OnEnable()
         {
+            // A reused mushroom stands still again and loses the collider of its last rise.
+            _horizontalSpeed = 0;
+            var oldCollider = GetComponent<CircleCollider2D>();
+            if (oldCollider != null) Destroy(oldCollider);
             StartCoroutine("MoveItem");
         }
         
@@ -69,7 +73,7 @@ namespace Monobehaviours.scenary
             }
 
             // A collider is added only after it has risen, so it does not collide with the block
-            // while coming out. A new one is added each time the pooled object runs this.
+            // while coming out; OnEnable removes the one from an earlier use.
             gameObject.AddComponent<CircleCollider2D>();
             // A short pause before it starts walking right at 3 units a second.
             yield return new WaitForSeconds(0.2f);
