@@ -34,10 +34,23 @@ namespace Tests
         {
             TimeLineManager manager = null;
             Animator body = null, mover = null;
-            TrackAsset animation = null, movement = null;
-            Play.Scene(() => manager = Manager(out body, out mover, out animation, out movement));
+            TrackAsset animation = null, movement = null, pipeMovement = null;
+            Play.Scene(() =>
+            {
+                manager = Manager(out body, out mover, out animation, out movement);
+                // A first track whose timeline has no animation stream.
+                var pipe = ScriptableObject.CreateInstance<TimelineAsset>();
+                pipeMovement = pipe.CreateTrack("Movement");
+                manager.cinematics = new[]
+                {
+                    new Track {name = "Pipe", timeLine = pipe, trackAnimationName = "Animation", trackMovementName = "Movement", movementBinding = mover},
+                    manager.cinematics[0]
+                };
+            });
 
-            var director = manager.GetComponentInChildren<PlayableDirector>();
+            var directors = manager.GetComponentsInChildren<PlayableDirector>();
+            Assert.Same(mover, directors[0].GetGenericBinding(pipeMovement));
+            var director = directors[1];
             Assert.Equal("Castle", director.name);
             Assert.Same(body, director.GetGenericBinding(animation));
             Assert.Same(mover, director.GetGenericBinding(movement));

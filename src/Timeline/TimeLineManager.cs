@@ -56,11 +56,11 @@ namespace Timeline
                 track.playableDirector.playOnAwake = track.isAwake;
                 track.playableDirector.enabled = track.isActive;
                 IEnumerable<PlayableBinding> bindingsInTimeLine = track.playableDirector.playableAsset.outputs;
-                // A missing stream name ends the loop, so later tracks get no director; if the
-                // animation binding fails, the movement binding is not tried.
-                if (SetBindingAnimator(bindingsInTimeLine,track.playableDirector,track.trackAnimationName,track.animatorBinding) ||  //returns boolean if couldn´t find the playable binding in timeline
+                // A missing stream name only leaves that binding unset: the movement binding is
+                // still tried, and later tracks still get their directors.
+                if (SetBindingAnimator(bindingsInTimeLine,track.playableDirector,track.trackAnimationName,track.animatorBinding) |  //returns boolean if couldn´t find the playable binding in timeline
                     SetBindingAnimator(bindingsInTimeLine,track.playableDirector,track.trackMovementName,track.movementBinding))
-                    break;
+                    continue;
             }
         }
 
