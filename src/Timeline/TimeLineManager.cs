@@ -46,7 +46,8 @@ namespace Timeline
         {
             foreach (Track track in cinematics)
             {
-                GameObject playableHolder = Instantiate(new GameObject(), transform, true);
+                GameObject playableHolder = new GameObject();
+                playableHolder.transform.SetParent(transform, true);
                 playableHolder.name = track.name;
                 track.playableDirector = playableHolder.AddComponent<PlayableDirector>();
                 track.playableDirector.playableAsset = track.timeLine;
