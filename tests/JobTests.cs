@@ -427,7 +427,7 @@ namespace Tests
             Assert.True(Play.Find("Kinematic").transform.position.x > 6f);
             game.Execute("frames 2 Space");
             Assert.Equal(15f, Play.Get<Rigidbody2D>("Physics").velocity.y);
-            Assert.True(Play.Get<Rigidbody2D>("Mario").velocity.y >= 12f);
+            Assert.Equal(6.2f, Play.Get<Rigidbody2D>("Mario").velocity.y, 3);
             Assert.True(Play.Find("Kinematic").transform.position.y > 0f);
             game.Execute("frames 120");
             Assert.InRange(Play.Find("Kinematic").transform.position.y, -0.5f, 0.15f);

@@ -47,9 +47,9 @@ namespace alternative_scripts
             {
                 if (_jumpTimeCounter > 0)
                 {
-                    // An extra impulse each frame while held, so height grows with hold time up to
-                    // jumpTime.
-                    _rigitBody.AddForce(Vector2.up * jumpForce,ForceMode2D.Impulse);
+                    // An extra impulse of jumpForce a second while held, so height grows with hold
+                    // time up to jumpTime, whatever the frame rate.
+                    _rigitBody.AddForce(Vector2.up * jumpForce * Time.deltaTime,ForceMode2D.Impulse);
                     _jumpTimeCounter -= Time.deltaTime;
                 }
                 else if(_jumpTimeCounter < 0f)
