@@ -30,8 +30,8 @@ namespace Monobehaviours.scenary
             while (t < 1)
             {
                 transform.position = Interpolate();
-                // At speed 0.8 the slide lasts about 1.25 seconds; t is clamped so the last frame
-                // lands exactly on the end point.
+                // At speed 0.8 the slide lasts about 1.25 seconds; t is clamped so the flag ends
+                // exactly on the end point.
                 t += Time.deltaTime * speed;
 
                 if (t > 1)
@@ -41,6 +41,7 @@ namespace Monobehaviours.scenary
 
                 yield return null;
             }
+            transform.position = Interpolate();
         }
 
         private Vector3 Interpolate()
