@@ -108,9 +108,7 @@ namespace Monobehaviours.Enemy
         {
             _direction *= -1f;
             var newScale = transform.localScale;
-            var temptScaleX = newScale.x;
-            temptScaleX *= -1f;
-            newScale = new Vector3(temptScaleX, newScale.y, newScale.z);
+            newScale = new Vector3(newScale.x * -1f, newScale.y, newScale.z);
             transform.localScale = newScale;
         }
     }

@@ -19,7 +19,6 @@ namespace Monobehaviours.scenary
                 // Touching the flag freezes the countdown by switching off the time panel's
                 // Update.
                 stopTime.enabled = false;
-                var collisionPoint = other.GetContact(0).point;
                 gameObject.SetActive(false);
             }
         }

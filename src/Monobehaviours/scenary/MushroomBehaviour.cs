@@ -49,26 +49,25 @@ namespace Monobehaviours.scenary
 
         public IEnumerator MoveItem()
         {
-            var mushroom = gameObject;
-            var maxHeight = mushroom.transform.localPosition.y + 1.2f;
+            var maxHeight = transform.localPosition.y + 1.2f;
             var verticalSpeed = 2f;
             var startTime = Time.time;
             float distanceCovered;
-            var initialPosition = (Vector2)mushroom.transform.localPosition;
-            var finalPosition = new Vector2(mushroom.transform.localPosition.x , maxHeight);
+            var initialPosition = (Vector2)transform.localPosition;
+            var finalPosition = new Vector2(transform.localPosition.x , maxHeight);
             var journeyLength = Vector2.Distance(initialPosition, finalPosition);
             
             AudioManager.instance.Play("Item");
             
             // Rises 1.2 units at 2 units a second, about 0.6 seconds; the lerp stops at the end
             // point, which ends the loop.
-            while (mushroom.transform.localPosition.y < maxHeight)
+            while (transform.localPosition.y < maxHeight)
             {
                 distanceCovered = (Time.time - startTime) * verticalSpeed;
                 var fractionOfJourney = distanceCovered / journeyLength;
                 
                 // Set our position as a fraction of the distance between the markers.
-                mushroom.transform.localPosition = Vector2.Lerp(initialPosition, finalPosition, fractionOfJourney);
+                transform.localPosition = Vector2.Lerp(initialPosition, finalPosition, fractionOfJourney);
                 yield return null;
             }
 

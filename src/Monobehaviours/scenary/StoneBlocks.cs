@@ -41,7 +41,7 @@ namespace Monobehaviours.scenary
         public override void RespondWhenMarioHitMe()
         {
             // A big player breaks the block; a small one only bounces it.
-            _onRespondMarioHitMe = MariosBody.IsMarioBig ? InitDestroyProcess : (Action) InitBounce;
+            _onRespondMarioHitMe = MariosBody.IsMarioBig ? InitDestroyProcess : InitBounce;
             _onRespondMarioHitMe?.Invoke();
         }
 
