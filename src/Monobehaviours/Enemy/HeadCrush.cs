@@ -19,11 +19,11 @@ namespace Monobehaviours.Enemy
             // Only counts when the contact normal points down, meaning the foot came from above,
             // so side bumps do not crush.
             if (!(other.GetContact(0).normal.y < 0)) return;
-            var enemyRb = other.collider.gameObject.GetComponentInParent<Rigidbody2D>();
+            var playerRb = other.collider.gameObject.GetComponentInParent<Rigidbody2D>();
             // The vertical velocity is zeroed before the impulse so every stomp bounce has the
             // same height.
-            enemyRb.velocity = new Vector2(enemyRb.velocity.x, 0f);
-            enemyRb.AddForce(Vector2.up * 10f, ForceMode2D.Impulse);
+            playerRb.velocity = new Vector2(playerRb.velocity.x, 0f);
+            playerRb.AddForce(Vector2.up * 10f, ForceMode2D.Impulse);
             _pointImg.SendItemToSpawnPlacePosition(transform);
             GameManager.CallUpdateScoreAction(200);
             SendMessageUpwards("Crush");

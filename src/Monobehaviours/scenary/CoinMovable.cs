@@ -37,9 +37,9 @@ namespace Monobehaviours.scenary
 
             while (transform.localPosition.y < coinMoveHeight)
             {
-                var o = transform.localPosition;
-                o = new Vector2(o.x, o.y + coinMoveSpeed * Time.deltaTime);
-                transform.localPosition = o;
+                var position = transform.localPosition;
+                position = new Vector2(position.x, position.y + coinMoveSpeed * Time.deltaTime);
+                transform.localPosition = position;
                 yield return null;
             }
             
@@ -50,9 +50,9 @@ namespace Monobehaviours.scenary
 
             while (transform.localPosition.y > coinFallDistance)
             {
-                var o = transform.localPosition;
-                o = new Vector2(o.x, o.y - coinMoveSpeed * Time.deltaTime);
-                transform.localPosition = o;
+                var position = transform.localPosition;
+                position = new Vector2(position.x, position.y - coinMoveSpeed * Time.deltaTime);
+                transform.localPosition = position;
                 yield return null;
             }
 

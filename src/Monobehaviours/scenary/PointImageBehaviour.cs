@@ -30,9 +30,9 @@ namespace Monobehaviours.scenary
         
         private void Update()
         {
-            var i = 1f * _elapsedFrames / _interpolationFramesCount;
-            var f = Mathf.Lerp(_alphaColorOpaque, _alphaColorTransparent, i);
-            _sprite.color = new Color(_sprite.color.r, _sprite.color.g, _sprite.color.b, f);
+            var interpolationRatio = 1f * _elapsedFrames / _interpolationFramesCount;
+            var alpha = Mathf.Lerp(_alphaColorOpaque, _alphaColorTransparent, interpolationRatio);
+            _sprite.color = new Color(_sprite.color.r, _sprite.color.g, _sprite.color.b, alpha);
             _elapsedFrames = (_elapsedFrames + 1) % (_interpolationFramesCount + 1);
 
             if (_elapsedFrames == 0)

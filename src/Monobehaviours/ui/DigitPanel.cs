@@ -42,13 +42,13 @@ namespace Monobehaviours.ui
         private protected void UpdateDigitPanel(int newResultAmount)
         {
             var digitsArray = GetDigitsArayFromNewIntAmount(newResultAmount);
-            var lenghtOfDigitArray = digitsArray.Length - 1;
+            var lastDigitIndex = digitsArray.Length - 1;
             // Panels past the number's length show 0, e.g. 42 on four panels gives 2, 4, 0, 0 from
             // the first panel.
             for (var digitElement = 0; digitElement < _numberOfPanels; digitElement++)
             {
-                var sprite = digitElement > lenghtOfDigitArray ? 0 : digitsArray[digitElement];
-                ChangeSpriteInDigitCanvasElement(digitElement, sprite);
+                var digit = digitElement > lastDigitIndex ? 0 : digitsArray[digitElement];
+                ChangeSpriteInDigitCanvasElement(digitElement, digit);
             }
         }
         
