@@ -59,9 +59,8 @@ namespace Timeline
                 IEnumerable<PlayableBinding> bindingsInTimeLine = track.playableDirector.playableAsset.outputs;
                 // A missing stream name only leaves that binding unset: the movement binding is
                 // still tried, and later tracks still get their directors.
-                if (SetBindingAnimator(bindingsInTimeLine,track.playableDirector,track.trackAnimationName,track.animatorBinding) |  //returns boolean if couldn´t find the playable binding in timeline
-                    SetBindingAnimator(bindingsInTimeLine,track.playableDirector,track.trackMovementName,track.movementBinding))
-                    continue;
+                SetBindingAnimator(bindingsInTimeLine,track.playableDirector,track.trackAnimationName,track.animatorBinding);  //returns boolean if couldn´t find the playable binding in timeline
+                SetBindingAnimator(bindingsInTimeLine,track.playableDirector,track.trackMovementName,track.movementBinding);
             }
         }
 
