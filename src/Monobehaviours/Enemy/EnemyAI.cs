@@ -25,11 +25,6 @@ namespace Monobehaviours.Enemy
         
         private void Awake()
         {
-            // The scale x is forced to -1 so the sprite faces left, matching the starting
-            // direction Vector2.left that OnEnable sets.
-            var newScale = transform.localScale;
-            newScale = new Vector3(-1, newScale.y, newScale.z);
-            transform.localScale = newScale;
             _rigidBody = GetComponent<Rigidbody2D>();
             _colliderEnemy = GetComponent<CircleCollider2D>();
             _animator = GetComponent<Animator>();
@@ -46,6 +41,7 @@ namespace Monobehaviours.Enemy
             _colliderEnemy.enabled = true;
             speed = 1.5f;
             _direction = Vector2.left;
+            // The scale x is forced to -1 so the sprite faces left, matching that direction.
             transform.localScale = new Vector3(-1, transform.localScale.y, transform.localScale.z);
             SetActiveChildren(true);
         }

@@ -19,14 +19,12 @@ namespace Monobehaviours.scenary
         private void Awake()
         {
             _rigidBody = GetComponent<Rigidbody2D>();
-            // Horizontal speed stays zero until the rise ends, so FixedUpdate does not push it out
-            // of the block.
-            _horizontalSpeed = 0;
         }
 
         private void OnEnable()
         {
-            // A reused mushroom stands still again and loses the collider of its last rise.
+            // Horizontal speed stays zero until the rise ends, so FixedUpdate does not push it out
+            // of the block; a reused mushroom also loses the collider of its last rise.
             _horizontalSpeed = 0;
             var oldCollider = GetComponent<CircleCollider2D>();
             if (oldCollider != null) Destroy(oldCollider);
